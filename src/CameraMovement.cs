@@ -79,7 +79,7 @@ public class CameraMovement : MonoBehaviour
 	public void ResetCameraPosition(){
 		if(GameController.isMainMenu){
 			transform.position = new Vector3(0,6,zPos);
-		}else if(GameController.isSecondChance){
+		}else if(GameController.isS2){
 			transform.position = new Vector3(xPos,6,zPos);
 		}
 	}

@@ -95,6 +95,7 @@ public class ChangeColor : MonoBehaviour
         if (isFirst)
         {
             rands = Random.Range(0, 9);
+            i = rands;
             this.gameObject.GetComponent<SpriteRenderer>().sprite = BG_sprites[rands];
             roadMaterial.color = RoadColors[rands];
             roadLineMaterial.color = roadLines[rands];
@@ -112,13 +113,12 @@ public class ChangeColor : MonoBehaviour
 
 
                 // The next theme follows i through the palette, so the random value drawn just
-                // above is overwritten. With i starting at 1, the first change goes to index 2.
+                // above is overwritten. i starts at the theme the first play frame showed.
                 i = i + 1;
                 rands = (i % 9);
 
-                // randPrev is the theme one step before, wrapping from 0 back to 8. It assumes the
-                // road still shows that previous index, which holds only when the last change came
-                // from this sequence.
+                // randPrev is the theme one step before, wrapping from 0 back to 8: the one the road
+                // shows now.
                 if (rands == 0)
                 {
                     randPrev = 8;
@@ -131,14 +131,15 @@ public class ChangeColor : MonoBehaviour
                 this.gameObject.GetComponent<SpriteRenderer>().sprite = BG_sprites[rands];
 
                 yield return new WaitForSeconds(0.2f);
-                // Twenty steps of 0.05 at 0.04 s each run the road blend from 5% to 100% in about
-                // 0.8 s. The computed sprite alpha is never assigned back to the renderer.
+                // Twenty steps of 0.05 at 0.04 s each run the road blend and the sprite alpha from 5%
+                // to 100% in about 0.8 s.
                 for (int incre = 1; incre <= 20; incre++) {
                     float increFloat = (float)incre;
                     float portion = 0.05f;
                     Color32 spriteColor = this.gameObject.GetComponent<SpriteRenderer>().color;
                     byte trans = (byte)Mathf.Lerp(0f, 255f, increFloat * portion);
                     spriteColor = new Color32(spriteColor.r, spriteColor.g, spriteColor.b, trans);
+                    this.gameObject.GetComponent<SpriteRenderer>().color = spriteColor;
                     //change road
                     float transRoad = Mathf.Lerp(0f, 1f, increFloat * portion);
                     roadMaterial.color = Color.Lerp(RoadColors[randPrev], RoadColors[rands], transRoad);

@@ -232,6 +232,7 @@ public class GameController : MonoBehaviour
     public void revivePlayer()
     {
         _shopUI.revive(false);
+        _tm = _shopUI._tm;
         isRevive = true;
         // Puts the player back at the position the camera stored, and isRevive keeps the
         // tap-to-start screen from resetting it.

@@ -20,8 +20,8 @@ public class ShopUI : MonoBehaviour
         // valid index into characters when the scene starts.
         characters[GameController.characterNumber].SetActive(true);
         targetForCamera = characters[GameController.characterNumber].transform;
-        // _tm is looked up only once, here; picking another skin later does not update it, while
-        // targetForCamera does change.
+        // BackButton and revive look _tm up again from targetForCamera, so it follows the picked
+        // skin.
         _tm = characters[GameController.characterNumber].gameObject.GetComponent<TouchMovement>();
     }
 
@@ -36,6 +36,7 @@ public class ShopUI : MonoBehaviour
         // A mine hit followed by the second-chance wait sets timeScale to 0, so it has to be
         // restored before anything else moves.
         Time.timeScale = 1;
+        _tm = targetForCamera.GetComponent<TouchMovement>();
         // evenOdd counts mine hits, and its parity decides which branch GameOverFinal takes, so a
         // new run starts it back at 0.
         targetForCamera.GetComponent<TouchMovement>().evenOdd = 0;
@@ -71,12 +72,13 @@ public class ShopUI : MonoBehaviour
     }
     /// <summary>
     /// Resumes play after a death. With reset=false the score and the recentlyRevived flag are
-    /// kept, and unlike BackButton it leaves the roads and canUseSecondChance alone.
+    /// kept, and unlike BackButton it leaves the roads, canUseSecondChance and the mine count
+    /// (evenOdd) alone, so the next mine hit ends the run.
     /// </summary>
     public void revive(bool reset = true)
     {
         Time.timeScale = 1;
-        targetForCamera.GetComponent<TouchMovement>().evenOdd = 0;
+        _tm = targetForCamera.GetComponent<TouchMovement>();
         GameController.isMainMenu = false;
         GameController.isShopMenu = false;
         GameController.isClickHere = true;

@@ -101,6 +101,7 @@ public class TouchMovement : MonoBehaviour
                 secondChance.transform.Find("Second chance button").gameObject.SetActive(false);
                 secondChance.SetActive(true);
                 speed = startSpeed;
+                StopAllCoroutines();
             }
             else if (evenOdd % 2 == 0 && !GameController.isDead) {
                 speed = 0;
@@ -109,6 +110,7 @@ public class TouchMovement : MonoBehaviour
                 GameController.isAlive = false;
                 GameController.isDead = true;
                 speed = startSpeed;
+                StopAllCoroutines();
             }
         }
 
@@ -157,8 +159,8 @@ public class TouchMovement : MonoBehaviour
             DragFunc3();
             
         }
-        // This starts a new coroutine every frame. Only the isAlive and isDead guards inside stop
-        // them from all acting at once.
+        // This starts a new coroutine every frame while the guards inside hold; the first one to
+        // finish its wait stops the others, so they do not act again after a revive or reset.
         StartCoroutine(GameOverFinal());
     }
     void OnCollisionEnter(Collision collision) //detect collisions

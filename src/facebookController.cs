@@ -12,7 +12,7 @@ public class facebookController : MonoBehaviour
     }
 
     public void postScore(int i) {
-
+        playerScore.text = i.ToString();
     }
 
     void Start()
