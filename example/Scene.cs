@@ -135,7 +135,7 @@ public partial class Scene
         roadObject.tag = "dec29";
         roads = roadObject.AddComponent<TestScript>();
         roads.roadParts = prefabs;
-        roads.n_allRoads = 6;
+        roads.n_allRoads = 7;
         roads.offsets = new float[] { 0, 0, 0, 0, -2, -2, 0, -3, 0, 0, 0, 0 };
 
         shop = Make("ShopUI", null, typeof(ShopUI)).GetComponent<ShopUI>();

@@ -34,7 +34,7 @@ public class PlayTests : GameTest
     {
         Play();
         var roads = scene.roads.visibleRoads;
-        Assert.Equal(6, roads.Count);
+        Assert.Equal(7, roads.Count);
         for (int i = 0; i < roads.Count; i++)
         {
             if (i > 0) Assert.Equal(52.9f, roads[i].transform.position.z - roads[i - 1].transform.position.z, 3);
@@ -43,8 +43,8 @@ public class PlayTests : GameTest
         }
         Ball.position = new Vector3(0, 1, scene.roads.lastRoadZ() - 5);
         scene.Wait(1 / 60f);
-        Assert.Equal(9, roads.Count);
-        Assert.Equal(new[] { false, false, false, true, true, true, true, true, true }, roads.Select(r => r.activeSelf));
+        Assert.Equal(10, roads.Count);
+        Assert.Equal(new[] { false, false, false, true, true, true, true, true, true, true }, roads.Select(r => r.activeSelf));
     }
 
     [Fact]

@@ -100,9 +100,9 @@ public class ServiceTests : GameTest
             roads.addRoad(roads.visibleRoads.Count);
         }
         for (int i = 0; i < 40; i++) Next(2);
-        Assert.All(roads.roadIndices.Skip(6), idx => Assert.InRange(idx, 2, 9));
+        Assert.All(roads.roadIndices.Skip(7), idx => Assert.InRange(idx, 2, 9));
         for (int i = 0; i < 40; i++) Next(-2);
-        Assert.All(roads.roadIndices.Skip(46), idx => Assert.InRange(idx, 0, 6));
+        Assert.All(roads.roadIndices.Skip(47), idx => Assert.InRange(idx, 0, 6));
         Next(0, roads.indexes.Last() == 3 ? 4 : 3);
         Assert.InRange(roads.indexes.Last(), 3, 4);
         Next(0, roads.indexes.Last(), 12);
