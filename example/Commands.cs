@@ -112,6 +112,7 @@ public partial class Scene
         s.AppendLine($"coins {gm.coinCounter}, score {gm.score}, high score {gm.highScore}; time {Time.time:F2} s, time scale {Time.timeScale}");
         int shown = roads.visibleRoads.Count(r => r != null && r.activeSelf);
         s.AppendLine($"roads: {shown} shown of {roads.visibleRoads.Count}, z {roads.firstRoadZ():F1} to {roads.lastRoadZ():F1}; camera at {cameraMovement.transform.position}");
+        s.AppendLine($"follower at {GameObject.Find("Follower").transform.position}, revive spot {cameraMovement.playerPosition}");
         SpriteRenderer bg = theme.GetComponent<SpriteRenderer>();
         s.AppendLine($"theme: {bg.sprite?.name} (alpha {((Color32)bg.color).a}), road {theme.roadMaterial.color}, line {theme.roadLineMaterial.color}, edge {theme.roadEdgeMaterial.color}");
         s.Append($"music {(music.GetComponent<AudioSource>().mute ? "muted" : "on")}, sound slash {(soundSlash.activeSelf ? "on" : "off")}, ads slash {(adsSlash.activeSelf ? "on" : "off")}, home particle {(homeParticle.transform.GetChild(0).gameObject.activeSelf ? "shown" : "hidden")}");

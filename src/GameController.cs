@@ -178,6 +178,8 @@ public class GameController : MonoBehaviour
         ResetPositionOfCharacters();
         // Restores normal time in case play was paused or slowed with timeScale.
         Time.timeScale = 1;
+        // The run is over: an odd mine count would start the second-chance wait again.
+        _shopUI.targetForCamera.GetComponent<TouchMovement>().evenOdd = 0;
         isAlive = false;
         isMainMenu = true;
         isShopMenu = false;

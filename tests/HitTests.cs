@@ -93,8 +93,10 @@ public class HitTests : GameTest
         Assert.True(scene.homeParticle.activeSelf && scene.homeParticle.transform.GetChild(0).gameObject.activeSelf);
 
         Play();
-        scene.Wait(2);
+        Run("hit Mine");
+        scene.Wait(1.1f);
         Run("click GameController backToHomeScreen");
+        scene.Wait(1.5f);
         Assert.StartsWith("screens: HomeScreen,", scene.Screen());
         Assert.Equal(1, Time.timeScale);
     }
