@@ -105,7 +105,7 @@ public partial class Scene
         s.AppendLine("screens: " + string.Join(", ", Enumerable.Range(0, canvas.transform.childCount)
             .Select(i => canvas.transform.GetChild(i).gameObject).Where(p => p.activeSelf).Select(p => p.name)));
         s.AppendLine("texts: " + string.Join(" | ", EngineHost.Objects()
-            .Where(o => o.activeInHierarchy && o.IsUnderCanvas(canvas) && o.GetComponent<Text>() != null && o.GetComponent<Text>().text != "")
+            .Where(o => o.activeInHierarchy && o.transform.IsChildOf(canvas.transform) && o.GetComponent<Text>() != null && o.GetComponent<Text>().text != "")
             .Select(o => o.GetComponent<Text>().text)));
         TouchMovement tm = ball.GetComponent<TouchMovement>();
         s.AppendLine($"ball: {ball.gameObject.name} at {ball.position}, speed {tm.speed:F2}, {(ball.GetComponent<MeshRenderer>().enabled ? "visible" : "hidden")}, spin {ball.eulerAngles}");
@@ -117,14 +117,5 @@ public partial class Scene
         s.AppendLine($"theme: {bg.sprite?.name} (alpha {((Color32)bg.color).a}), road {theme.roadMaterial.color}, line {theme.roadLineMaterial.color}, edge {theme.roadEdgeMaterial.color}");
         s.Append($"music {(music.GetComponent<AudioSource>().mute ? "muted" : "on")}, sound slash {(soundSlash.activeSelf ? "on" : "off")}, ads slash {(adsSlash.activeSelf ? "on" : "off")}, home particle {(homeParticle.transform.GetChild(0).gameObject.activeSelf ? "shown" : "hidden")}");
         return s.ToString();
-    }
-}
-
-static class SceneExtensions
-{
-    public static bool IsUnderCanvas(this GameObject o, GameObject canvas)
-    {
-        for (Transform t = o.transform; t != null; t = t.parent) if (t.gameObject == canvas) return true;
-        return false;
     }
 }

@@ -27,21 +27,17 @@ namespace UnityEngine
 
         internal Object Copy() => (Object)MemberwiseClone();
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            var map = new Dictionary<Object, Object>();
-            GameObject copy = EngineHost.Clone((original as GameObject) ?? (original as Component).gameObject, map);
-            EngineHost.Remap(map);
+            GameObject copy = EngineHost.Clone(original);
             copy.transform.position = position;
             if (EngineHost.loaded && copy.activeInHierarchy) EngineHost.Activated(copy);
-            return original is GameObject ? copy as T : map[original] as T;
+            return copy;
         }
 
         public static void Destroy(Object obj)
         {
             if (obj is GameObject go) EngineHost.DestroyTree(go);
-            else if (obj is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); }
-            else if (!(obj is null)) obj.destroyed = true;
         }
 
         public static void DontDestroyOnLoad(Object target) { }
@@ -73,13 +69,7 @@ namespace UnityEngine
             active = value;
             if (!EngineHost.loaded) return;
             if (!was && activeInHierarchy) EngineHost.Activated(this);
-            else if (was && !activeInHierarchy) EngineHost.routines.RemoveAll(r => r.owner.gameObject.IsUnder(this));
-        }
-
-        internal bool IsUnder(GameObject root)
-        {
-            for (Transform t = transform; t != null; t = t.parent) if (t.gameObject == root) return true;
-            return false;
+            else if (was && !activeInHierarchy) EngineHost.routines.RemoveAll(r => r.owner.transform.IsChildOf(transform));
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
@@ -234,7 +224,7 @@ namespace UnityEngine
         internal static void Activated(GameObject root)
         {
             foreach (MonoBehaviour b in behaviours.ToList())
-                if (!b.destroyed && b.gameObject.IsUnder(root) && b.gameObject.activeInHierarchy) Wake(b);
+                if (!b.destroyed && b.transform.IsChildOf(root.transform) && b.gameObject.activeInHierarchy) Wake(b);
         }
 
         internal static void Step(Routine r)
@@ -283,29 +273,19 @@ namespace UnityEngine
             invokes.RemoveAll(r => r.owner.gameObject == go);
         }
 
-        internal static GameObject Clone(GameObject source, Dictionary<Object, Object> map)
+        internal static GameObject Clone(GameObject source)
         {
             var copy = new GameObject(source.name, true) { tag = source.tag, active = source.active };
-            map[source] = copy;
             foreach (Component c in source.components)
             {
                 var cc = (Component)c.Copy();
                 cc.gameObject = copy;
-                map[c] = cc;
                 copy.components.Add(cc);
                 if (cc is Transform t) { copy.transform = t; t.parentT = null; t.children = new List<Transform>(); }
                 if (cc is MonoBehaviour b) { b.awoken = b.started = false; behaviours.Add(b); }
             }
-            foreach (Transform child in source.transform.children) Clone(child.gameObject, map).transform.SetParent(copy.transform);
+            foreach (Transform child in source.transform.children) Clone(child.gameObject).transform.SetParent(copy.transform);
             return copy;
-        }
-
-        // Like Unity, references inside the copied hierarchy point at the copy.
-        internal static void Remap(Dictionary<Object, Object> map)
-        {
-            foreach (Object o in map.Values.OfType<MonoBehaviour>().ToList())
-                foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
-                    if (f.GetValue(o) is Object v && map.TryGetValue(v, out Object n)) f.SetValue(o, n);
         }
     }
 }

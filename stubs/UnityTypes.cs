@@ -20,6 +20,12 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);
 
+        public bool IsChildOf(Transform root)
+        {
+            for (Transform t = this; t != null; t = t.parentT) if (t == root) return true;
+            return false;
+        }
+
         public Vector3 position
         {
             get => parentT == null ? localPosition : parentT.position + localPosition;

@@ -30,5 +30,4 @@ public abstract class GameTest : IDisposable
     protected void Play() => Run("click ShopUI BackButton", "click ClickHere ClickHere");
 
     protected GameManagerData GM => GameManagerData.GM;
-    protected T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
 }
