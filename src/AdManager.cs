@@ -42,16 +42,16 @@ public class AdManager : MonoBehaviour
     void HandleOnAdClosed(object sender, EventArgs e)
     {
         
-		// Waits five seconds after an interstitial closes before loading the next one.
-		Invoke("RequestInterstitial",5.0f);
+		// Waits five seconds after an interstitial closes before loading the next one of its kind.
+		Invoke(sender == interAd2 ? "RequestVideoInterstitial" : "RequestInterstitial",5.0f);
     }
 
     void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs e)
     {
         
-		// Retries immediately with no delay or limit, and this handler is shared by both
-		// interstitials, so it always reloads interAd.
-		RequestInterstitial();
+		// Retries immediately with no delay or limit. This handler is shared by both
+		// interstitials, so the sender tells which one to reload.
+		if (sender == interAd2) RequestVideoInterstitial(); else RequestInterstitial();
     }
 
     void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs e)
@@ -138,6 +138,8 @@ public class AdManager : MonoBehaviour
     public void RequestInterstitial()
     {
         string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_AD_UNIT_ID";
+        // The one this replaces is released first.
+        if (interAd != null) interAd.Destroy();
         interAd = new InterstitialAd(adUnitId);
         // Called when an ad request failed to load.
         interAd.OnAdFailedToLoad += HandleOnAdFailedToLoad;
@@ -152,6 +154,7 @@ public class AdManager : MonoBehaviour
     public void RequestVideoInterstitial()
     {
         string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/VIDEO_INTERSTITIAL_AD_UNIT_ID";
+        if (interAd2 != null) interAd2.Destroy();
         interAd2 = new InterstitialAd(adUnitId);
         // Called when an ad request failed to load.
         interAd2.OnAdFailedToLoad += HandleOnAdFailedToLoad;
@@ -171,9 +174,12 @@ public class AdManager : MonoBehaviour
         // Get singleton reward based video ad reference.
         this.rewardBasedVideo = RewardBasedVideoAd.Instance;
 
-        // Called when an ad request failed to load.
+        // Called when an ad request failed to load. The singleton outlives each request, so a
+        // handler added by an earlier request is taken off before it is added again.
+        this.rewardBasedVideo.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad;
         this.rewardBasedVideo.OnAdFailedToLoad += this.HandleRewardBasedVideoFailedToLoad;
         // Called when the ad is closed.
+        this.rewardBasedVideo.OnAdClosed -= this.HandleRewardBasedVideoClosed;
         this.rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
         AdRequest request = new AdRequest.Builder().Build();
         // Load the rewarded video ad with the request.

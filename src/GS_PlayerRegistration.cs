@@ -76,9 +76,10 @@ public class GS_PlayerRegistration : MonoBehaviour
         }
 
 
+        // Only the filled rows stay on.
         for (int i = 0; i < 4; i++)
         {
-            panel.transform.GetChild(i).gameObject.SetActive(false);
+            panel.transform.GetChild(i).gameObject.SetActive(i < friendSize);
         }
 
         leaderboardGO.SetActive(true);

@@ -200,7 +200,8 @@ public class GameController : MonoBehaviour
 
     public void ToggleAds()
     {
-        // Turning it off and back on always leaves it active, so this never actually toggles.
+        // Turning it off and back on runs adSlash.OnEnable, which buys the ads removal and hides
+        // the slash again when the purchase fails.
         adsSlash.SetActive(false);
         adsSlash.SetActive(true);
     }

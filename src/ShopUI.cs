@@ -40,6 +40,8 @@ public class ShopUI : MonoBehaviour
         // evenOdd counts mine hits, and its parity decides which branch GameOverFinal takes, so a
         // new run starts it back at 0.
         targetForCamera.GetComponent<TouchMovement>().evenOdd = 0;
+        // A death wait still pending from the last run (a fall off the road) is dropped with it.
+        _tm.StopAllCoroutines();
         GameController.isMainMenu = false;
         GameController.isShopMenu = false;
         GameController.isClickHere = true;

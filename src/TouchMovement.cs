@@ -31,6 +31,7 @@ public class TouchMovement : MonoBehaviour
     public static Vector3 lastRoadPos;
     private Vector3 mouseDownPos;
     private Vector3 currentMousePos;
+    private Vector3 ballDownPos;
     public static Vector3 posOnSecondChance;
     private float distanceA = 10;
 
@@ -206,9 +207,9 @@ public class TouchMovement : MonoBehaviour
     void OnCollisionExit(Collision collision) //detect collisions
     {
         if (collision.gameObject.tag == "Road") {
-            // OnCollisionStay stamps the time on every contact frame, so this difference is
-            // usually zero or negative.
-            if (timeAfterCollisionExit - Time.time >= 0.005f)
+            // OnCollisionStay stamps the time on every contact frame, so the stamp is older than
+            // now only when the ball touches nothing any more: it has left the road.
+            if (Time.time - timeAfterCollisionExit >= 0.005f)
             {
                 Debug.Log("turning to dead");
                 GameController.isAlive = false;
@@ -236,9 +237,8 @@ public class TouchMovement : MonoBehaviour
         {
             mouseDownPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, distanceA);
             mouseDownPos = Camera.main.ScreenToWorldPoint(mouseDownPos);
-            originalPosX = transform.position.x;
-            originalPosY = transform.position.y;
-            originalPosZ = transform.position.z;
+            // Kept apart from originalPos, the start spot that a fall off the road goes back to.
+            ballDownPos = transform.position;
         }
 
         if (Input.GetMouseButton(0) && isAlive)
@@ -247,12 +247,11 @@ public class TouchMovement : MonoBehaviour
             currentMousePos = Camera.main.ScreenToWorldPoint(currentMousePos);
             // The ball moves by the world-space change in drag position since the press, counted
             // from where the ball was at the press; the plane is distanceA = 10 in front of the
-            // camera.
-            Vector3 transformPosition = new Vector3(originalPosX, originalPosY, originalPosZ) + (currentMousePos - mouseDownPos);
+            // camera. The change is scaled by 0.93, so a drag of 1 unit moves the ball 0.93.
+            Vector3 transformPosition = ballDownPos + (currentMousePos - mouseDownPos) * 0.93f; //*0.88f to be able to reach corners
 
-            // Only x follows the finger. It is scaled by 0.93, so a drag of 1 unit moves the ball
-            // 0.93.
-            transform.position = new Vector3(transformPosition.x * 0.93f, transform.position.y, transform.position.z); //*0.88f to be able to reach corners
+            // Only x follows the finger.
+            transform.position = new Vector3(transformPosition.x, transform.position.y, transform.position.z);
         }
     }
     private float time1second;

@@ -46,6 +46,8 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
+        public void Destroy() => loaded = false;
+
         public void Show()
         {
             if (!loaded) return;
@@ -64,7 +66,7 @@ namespace GoogleMobileAds.Api
 
     public class RewardBasedVideoAd : FullScreenAd
     {
-        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        public static RewardBasedVideoAd Instance { get; internal set; } = new RewardBasedVideoAd();
         public void LoadAd(AdRequest request, string adUnitId) => Load(adUnitId, "rewarded video");
     }
 }

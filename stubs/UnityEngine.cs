@@ -157,9 +157,10 @@ namespace UnityEngine
 
         public static List<GameObject> Objects() => objects.ToList();
 
-        /// <summary>A new launch: everything from the last one is gone and time starts at 0.</summary>
+        /// <summary>A new launch: everything from the last one (the ad SDK's rewarded video too) is gone and time starts at 0.</summary>
         public static void Reset()
         {
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance = new GoogleMobileAds.Api.RewardBasedVideoAd();
             foreach (GameObject o in objects.ToList()) DestroyTree(o);
             objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear();
             loaded = false; time = fixedTime = 0; frame = 0;

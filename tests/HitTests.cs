@@ -72,7 +72,7 @@ public class HitTests : GameTest
     }
 
     [Fact]
-    public void TheSecondMineHitEndsTheRunAndBackToHomeScreenLeavesPlay()
+    public void TheSecondMineHitAFallOffTheRoadAndBackToHomeScreenEndTheRun()
     {
         Play();
         scene.Wait(3);
@@ -99,6 +99,22 @@ public class HitTests : GameTest
         scene.Wait(1.5f);
         Assert.StartsWith("screens: HomeScreen,", scene.Screen());
         Assert.Equal(1, Time.timeScale);
+
+        Play();
+        Run("hit Mine");
+        scene.Wait(1.1f);
+        Run("click GameController secondChanceButtonPressed", "click ClickHere ClickHere");
+        Assert.Equal(3, Regex.Matches(output.ToString(), "ad loaded: rewarded video").Count);
+        GameObject road = EngineHost.Objects().First(o => o.tag == "Road" && o.activeInHierarchy);
+        Ball.SendMessage("OnCollisionStay", new Collision(road));
+        Ball.SendMessage("OnCollisionExit", new Collision(road));
+        scene.Wait(0.5f);
+        Assert.StartsWith("screens: CharacterSelect, GameplayScreen,", scene.Screen());
+        Ball.SendMessage("OnCollisionExit", new Collision(road));
+        scene.Wait(0.05f);
+        Assert.StartsWith("screens: HomeScreen,", scene.Screen());
+        scene.Wait(1.5f);
+        Assert.StartsWith("screens: HomeScreen,", scene.Screen());
     }
 
     [Fact]
