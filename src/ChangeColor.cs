@@ -134,14 +134,13 @@ public class ChangeColor : MonoBehaviour
                 // Twenty steps of 0.05 at 0.04 s each run the road blend and the sprite alpha from 5%
                 // to 100% in about 0.8 s.
                 for (int incre = 1; incre <= 20; incre++) {
-                    float increFloat = (float)incre;
                     float portion = 0.05f;
                     Color32 spriteColor = this.gameObject.GetComponent<SpriteRenderer>().color;
-                    byte trans = (byte)Mathf.Lerp(0f, 255f, increFloat * portion);
+                    byte trans = (byte)Mathf.Lerp(0f, 255f, incre * portion);
                     spriteColor = new Color32(spriteColor.r, spriteColor.g, spriteColor.b, trans);
                     this.gameObject.GetComponent<SpriteRenderer>().color = spriteColor;
                     //change road
-                    float transRoad = Mathf.Lerp(0f, 1f, increFloat * portion);
+                    float transRoad = Mathf.Lerp(0f, 1f, incre * portion);
                     roadMaterial.color = Color.Lerp(RoadColors[randPrev], RoadColors[rands], transRoad);
                     roadEdgeMaterial.color = Color.Lerp(roadEdges[randPrev], roadEdges[rands], transRoad);
                     roadLineMaterial.color = Color.Lerp(roadLines[randPrev], roadLines[rands], transRoad);                   
