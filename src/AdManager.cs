@@ -21,8 +21,7 @@ public class AdManager : MonoBehaviour
 
     public bool isRewardReady() {
         rewardBasedVideo = RewardBasedVideoAd.Instance;
-        bool isReady=rewardBasedVideo.IsLoaded();
-        return isReady;
+        return rewardBasedVideo.IsLoaded();
     }
     
     void Awake() {
@@ -97,14 +96,14 @@ public class AdManager : MonoBehaviour
 
         if (!removeAds)
         {
-            int aux = PlayerPrefs.GetInt("inter", 0);
+            int interCount = PlayerPrefs.GetInt("inter", 0);
             // Only every third call can show an interstitial: the counter cycles 0,1,2 and is
             // saved in PlayerPrefs, so the count carries across sessions. If the ad is not loaded
             // on the zero turn, that slot is skipped.
-            if (aux == 0 && interAd.IsLoaded())
+            if (interCount == 0 && interAd.IsLoaded())
                 interAd.Show();
-            aux = (aux + 1) % 3;
-            PlayerPrefs.SetInt("inter", aux);
+            interCount = (interCount + 1) % 3;
+            PlayerPrefs.SetInt("inter", interCount);
         }        
     }
     // Use this for initialization
