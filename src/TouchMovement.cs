@@ -33,7 +33,7 @@ public class TouchMovement : MonoBehaviour
     private Vector3 currentMousePos;
     private Vector3 ballDownPos;
     public static Vector3 posOnSecondChance;
-    private float distanceA = 10;
+    private float dragPlaneDistance = 10;
 
     string[] sphericalCharacters = new string[] { "WhiteBall", "BowlingBall","BlueBall", "SmileyBall", "8 ball", "earth", "eyeBall", "golfBall", "marbleBall", "marsBall", "RainBall" };
 
@@ -235,7 +235,7 @@ public class TouchMovement : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0) && isAlive)
         {
-            mouseDownPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, distanceA);
+            mouseDownPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, dragPlaneDistance);
             mouseDownPos = Camera.main.ScreenToWorldPoint(mouseDownPos);
             // Kept apart from originalPos, the start spot that a fall off the road goes back to.
             ballDownPos = transform.position;
@@ -243,10 +243,10 @@ public class TouchMovement : MonoBehaviour
 
         if (Input.GetMouseButton(0) && isAlive)
         {
-            currentMousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, distanceA);
+            currentMousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, dragPlaneDistance);
             currentMousePos = Camera.main.ScreenToWorldPoint(currentMousePos);
             // The ball moves by the world-space change in drag position since the press, counted
-            // from where the ball was at the press; the plane is distanceA = 10 in front of the
+            // from where the ball was at the press; the plane is dragPlaneDistance in front of the
             // camera. The change is scaled by 0.93, so a drag of 1 unit moves the ball 0.93.
             Vector3 transformPosition = ballDownPos + (currentMousePos - mouseDownPos) * 0.93f; //*0.88f to be able to reach corners
 
@@ -254,8 +254,8 @@ public class TouchMovement : MonoBehaviour
             transform.position = new Vector3(transformPosition.x, transform.position.y, transform.position.z);
         }
     }
-    private float time1second;
-    private float time5second;
+    private float pos3secSavedAt;
+    private float pos5secSavedAt;
     public static Vector3 pos3sec;
     public static Vector3 pos5sec;
     public void ChangeSpeed() {
@@ -298,14 +298,14 @@ public class TouchMovement : MonoBehaviour
     public void UpdatePositionEverySecond() {
         // Every 1.5 seconds and every 3 seconds the position is saved with y fixed at 1. These are
         // the spots used to place the ball back on the road.
-        if (Time.time - time1second >= 1.5)
+        if (Time.time - pos3secSavedAt >= 1.5)
         {
             pos3sec = new Vector3(transform.localPosition.x, 1, transform.localPosition.z);
-            time1second = Time.time;
+            pos3secSavedAt = Time.time;
         }
-        if (Time.time - time5second >= 3) {
+        if (Time.time - pos5secSavedAt >= 3) {
             pos5sec = new Vector3(transform.localPosition.x, 1, transform.localPosition.z);
-            time5second = Time.time;
+            pos5secSavedAt = Time.time;
         }
     }
 }
