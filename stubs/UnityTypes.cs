@@ -76,8 +76,8 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        internal static HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
-        public static void IgnoreCollision(Collider a, Collider b) => ignored.Add((a, b));
+        // Contacts come from the host, which reports only the ball's, so there is nothing to ignore.
+        public static void IgnoreCollision(Collider a, Collider b) { }
     }
 
     public class Renderer : Component
